@@ -98,7 +98,7 @@ namespace IS.DaldeNia.BLL.EPGU
             }
             catch (Exception e)
             {
-                throw new Exception(String.Format("Ошибка при получении слота в {0} инспекции время {1}. BookSlot77!", dateTime, placeId), e);
+                throw new Exception(String.Format("Ошибка при получении слота в {0} инспекции время {1}. BookSlot77!", placeId, dateTime), e);
             }
         }
     }

@@ -36,9 +36,9 @@ namespace IS.DaldeNia.BLL.EPGU
         #endregion Свойства
         public EPGUVerificationActBLL(List<UserRights> userRights, UnitOfWorkBase uow) : base(userRights, uow)
         {
-            // Runs in the constructor, so every instance uses the custom strategy for Get; the Get
-            // slot is filled with the add-item strategy class.
-            GetItemStrategyFactory().ReplaceStrategy(ExecuteType.Get, new EPGUVerificationActAddItemStrategy(EPGUVerificationActDAO, uow, this));
+            // Runs in the constructor, so every instance saves a new act through the add-item
+            // strategy registered for Create.
+            GetItemStrategyFactory().ReplaceStrategy(ExecuteType.Create, new EPGUVerificationActAddItemStrategy(EPGUVerificationActDAO, uow, this));
         }
         public override IAbstractDAO<EPGUVerificationAct> GetCRUDDAO()
         {

@@ -20,10 +20,9 @@ namespace IS.DaldeNia.BLL.EPGU.GetItemForCreateStrategyFactory
     protected override EPGUTextMessage CreateItem(EPGUTextMessage item)
     {
       EPGUTextMessage retItem = base.CreateItem(item);
-      // The status and direction are set on the incoming item after base.CreateItem has built
-      // retItem.
-      item.SendStatus = "SENT";
-      item.IsOutMessage = true;
+      // The item that is saved (retItem) becomes an outgoing message with status SENT.
+      retItem.SendStatus = "SENT";
+      retItem.IsOutMessage = true;
       return retItem;
     }
   }

@@ -10,7 +10,7 @@ namespace IS.DaldeNia.BLL.EPGU.CreateStrategy.EPGUVerificationActStrategy
     /// Factory for preparing a new EPGUVerificationAct; the strategy it returns ignores the
     /// inspector and inspectorate passed to the constructor.
     /// </summary>
-    public class EPGUVerificationActGetItemForCreateStrategyFactory : GetItemForCreateStrategyFactory<EPGUVerificationAct>
+    public class EPGUVerificationActGetItemForCreateStrategyFactory : Platform.BLL.CreateItemStrategy.GetItemForCreateStrategyFactory<EPGUVerificationAct>
     {
         #region Constructors
         public EPGUVerificationActGetItemForCreateStrategyFactory(UnitOfWorkBase uow, ICreateParam param, Inspector inspector, Inspectorate inspectorate)

@@ -1,0 +1,30 @@
+using System;
+using IS.DaldeNia.Platform.Core.Data;
+
+namespace IS.DaldeNia.Core.Data
+{
+    /// <summary>
+    /// Заявление ЕПГУ на претензионную комиссию.
+    /// </summary>
+    public class EPGUPretentionComission : DomainObject
+    {
+        /// <summary>
+        /// Номер заявления на портале.
+        /// </summary>
+        public string PguId { get; set; }
+
+        /// <summary>
+        /// Код услуги портала.
+        /// </summary>
+        public string ServiceCode { get; set; }
+
+        /// <summary>
+        /// Дата заявления.
+        /// </summary>
+        public System.DateTime? StatementDate { get; set; }
+        /// <summary>
+        /// Дата комиссии.
+        /// </summary>
+        public DateTime? ComissionDate { get; set; }
+    }
+}

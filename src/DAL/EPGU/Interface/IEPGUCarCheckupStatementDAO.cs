@@ -1,0 +1,8 @@
+using IS.DaldeNia.Core.Data;
+
+namespace IS.DaldeNia.DAL.EPGU.Interface
+{
+    public interface IEPGUCarCheckupStatementDAO : IEPGUStatementDAO<EPGUCarCheckupStatement>
+    {
+    }
+}
