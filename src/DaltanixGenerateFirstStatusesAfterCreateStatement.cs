@@ -50,10 +50,7 @@ namespace IS.DaldeNia.BLL.EPGU
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // This is the whole number of elapsed seconds, with milliseconds dropped. For
                     // example, 1 day, 2 hours and 3 minutes comes to 86400 + 7200 + 180 = 93780.
-                    // The later multiplications use Int32 arithmetic. Once seconds times the
-                    // duration weight goes past Int32.MaxValue, the value wraps, because the code
-                    // does not use a checked context.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // Places the "sent to region" status at the fraction of the elapsed time that
                     // the received step takes among the first two steps. Both durations are read
@@ -61,8 +58,8 @@ namespace IS.DaldeNia.BLL.EPGU
                     // duration 10 and region duration 20 give 3600*600/(600+1200) = 1200 s after
                     // creation. If both durations are 0, the division throws
                     // DivideByZeroException. If either duration is null, .Value throws.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
-                    Int32 secondsFromCreateStatementToLastStatus = 0;
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToLastStatus = 0;
 
                     EPGUStatementStatus lastStatusInFistGroup;
                     EPGUStatementStatus firstStatusInSecodnGroup;
@@ -178,13 +175,13 @@ namespace IS.DaldeNia.BLL.EPGU
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // Whole elapsed seconds with milliseconds dropped, the same as in the group 11
                     // method. For example, 2 hours and 5 seconds comes to 7205.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // Timing with two steps and no special date: the "sent to region" offset is
                     // elapsed × received / (received + region). Both durations are in minutes, and
                     // the code throws if their sum is 0.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
-                    Int32 secondsFromCreateStatementToLastStatus = 0;
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToLastStatus = 0;
 
                     EPGUStatementStatus lastStatusInFistGroup;
                     EPGUStatementStatus firstStatusInSecodnGroup;
@@ -280,14 +277,13 @@ namespace IS.DaldeNia.BLL.EPGU
                     EPGUStatementStatusType statementStatusTypeNeedCorrectDateRevisionNumbers = null;                                                                                                           //Отметьте дату завершения сверки номеров
 
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
-                    // Whole elapsed seconds. The Days term alone goes past Int32 after about 24
-                    // 855 days.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    // Whole elapsed seconds.
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // Example: 600 s elapsed with durations 5 and 5 minutes gives 600*300/600 =
                     // 300 s for "sent to region".
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
-                    Int32 secondsFromCreateStatementToLastStatus = 0;
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToLastStatus = 0;
 
                     EPGUStatementStatus lastStatusInFistGroup;
                     EPGUStatementStatus firstStatusInSecodnGroup;
@@ -385,12 +381,12 @@ namespace IS.DaldeNia.BLL.EPGU
 
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // Whole elapsed seconds, truncated.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // The offset of "sent to region" is proportional to the duration of the
                     // received step. Both durations must be non-null, and their sum must not be 0.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
-                    Int32 secondsFromCreateStatementToLastStatus = 0;
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToLastStatus = 0;
 
                     EPGUStatementStatus lastStatusInFistGroup;
                     EPGUStatementStatus firstStatusInSecodnGroup;
@@ -488,14 +484,14 @@ namespace IS.DaldeNia.BLL.EPGU
 
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // Whole elapsed seconds, truncated.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
-                    // Here the weights of the first two steps come from DurationPeriodType, not
-                    // DurationTime. Both must be non-null, and their sum must not be 0.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationPeriodType.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationPeriodType.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationPeriodType.Value * 60));
-                    Int32 secondsFromCreateStatementToLastStatus = 0;
-                    Int32 secondsFromCreateStatementToRevisionNumbersStatus = 0;
-                    Int32 secondsFromCreateStatementToInspectorVisitStatus = 0;
+                    // The weights of the first two steps are their DurationTime in minutes. Both
+                    // must be non-null, and their sum must not be 0.
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToLastStatus = 0;
+                    Int64 secondsFromCreateStatementToRevisionNumbersStatus = 0;
+                    Int64 secondsFromCreateStatementToInspectorVisitStatus = 0;
 
                     EPGUStatementStatus lastStatusInFistGroup;
                     EPGUStatementStatus firstStatusInSecodnGroup;
@@ -508,8 +504,8 @@ namespace IS.DaldeNia.BLL.EPGU
                         statementStatusTypeNeedSetEducationalOrganizationRegistry = statementStatusTypeDAO.GetOneByServiceTypeAfterNumber(serviceTypeDAO.GetByServiceCode(modelServiceCode, currentRegionCode).Id, 5);
 
                         // The weight of the first group, in seconds, built from the
-                        // DurationPeriodType of both first steps.
-                        Int32 firstGroupDuration = (statementStatusTypeReceivedByPgu.DurationPeriodType.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationPeriodType.Value * 60);
+                        // DurationTime in minutes of both first steps.
+                        Int32 firstGroupDuration = (statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60);
                         // Step 2 in seconds: minutes when DurationPeriodType is 1, hours for any
                         // other value. Example: DurationTime 2 with period type 2 gives 7200.
                         Int32 switchedToTALTATORServiceDuration = statementStatusTypeSwitchedToTALTATORService.DurationPeriodType != 1 ? statementStatusTypeSwitchedToTALTATORService.DurationTime.Value * 3600 : statementStatusTypeSwitchedToTALTATORService.DurationTime.Value * 60;
@@ -521,17 +517,16 @@ namespace IS.DaldeNia.BLL.EPGU
                         // DivideByZeroException if it is 0.
                         Int32 totalDuration = firstGroupDuration + switchedToTALTATORServiceDuration + revisionNumbersDuration + inspectorVisitDuration;
 
-                        // Example: 10000 s elapsed, with first-group weights 60 and 60, step 2 at
-                        // 3600, step 3 at 3600 and step 4 at 3600. The total is 10920, and this
-                        // offset is 10000*60/10920 = 54 s.
-                        secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationPeriodType.Value * 60) / totalDuration;
-                        // With the same numbers, this is 10000*120/10920 = 109 s.
+                        // Example: 10000 s elapsed, with first-group weights 600 and 1200, step 2 at
+                        // 3600, step 3 at 3600 and step 4 at 3600. The total is 12600, and this
+                        // offset is 10000*600/12600 = 476 s.
+                        secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / totalDuration;
+                        // With the same numbers, this is 10000*1800/12600 = 1428 s.
                         secondsFromCreateStatementToLastStatus = (secondsAfterRecievedFromPgu * firstGroupDuration) / totalDuration;
-                        // With the same numbers, this is 10000*3720/10920 = 3406 s.
+                        // With the same numbers, this is 10000*5400/12600 = 4285 s.
                         secondsFromCreateStatementToRevisionNumbersStatus = (secondsAfterRecievedFromPgu * (firstGroupDuration + switchedToTALTATORServiceDuration)) / totalDuration;
-                        // The conversion factor of the step 3 term here is chosen by the
-                        // DurationPeriodType of step 2.
-                        secondsFromCreateStatementToInspectorVisitStatus = (secondsAfterRecievedFromPgu * (firstGroupDuration + switchedToTALTATORServiceDuration + (statementStatusTypeSwitchedToTALTATORService.DurationPeriodType != 1 ? statementStatusTypeNeedCorrectDateRevisionNumbers.DurationTime.Value * 3600 : statementStatusTypeNeedCorrectDateRevisionNumbers.DurationTime.Value * 60))) / totalDuration;
+                        // With the same numbers, this is 10000*9000/12600 = 7142 s.
+                        secondsFromCreateStatementToInspectorVisitStatus = (secondsAfterRecievedFromPgu * (firstGroupDuration + switchedToTALTATORServiceDuration + revisionNumbersDuration)) / totalDuration;
                     }
 
                     lastStatusInFistGroup = new EPGUStatementStatus
@@ -635,10 +630,10 @@ namespace IS.DaldeNia.BLL.EPGU
                     
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // Whole elapsed seconds, truncated.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // Example: 3600 s elapsed with durations 10 and 20 minutes gives 1200 s.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
 
                     EPGUStatementStatus lastStatusInFistGroup = new EPGUStatementStatus
                     {
@@ -702,12 +697,12 @@ namespace IS.DaldeNia.BLL.EPGU
 
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // Whole elapsed seconds, truncated.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // Share of the received step within the first two steps, converted from
                     // minutes to seconds.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
-                    Int32 secondsFromCreateStatementToLastStatus = 0;
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToLastStatus = 0;
 
                     EPGUStatementStatus lastStatusInFistGroup;
                     EPGUStatementStatus firstStatusInSecodnGroup;
@@ -800,12 +795,12 @@ namespace IS.DaldeNia.BLL.EPGU
 
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // Whole elapsed seconds, truncated.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // Share of the received step within the first two steps, converted from
                     // minutes to seconds.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
-                    Int32 secondsFromCreateStatementToLastStatus = 0;
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToLastStatus = 0;
 
                     EPGUStatementStatus lastStatusInFistGroup;
                     EPGUStatementStatus firstStatusInSecodnGroup;
@@ -897,11 +892,11 @@ namespace IS.DaldeNia.BLL.EPGU
 
                     TimeSpan timeAfterRecievedFromPgu = DateTime.Now - dateTimeCreateViewModel.Value;
                     // Whole elapsed seconds, truncated.
-                    Int32 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
+                    Int64 secondsAfterRecievedFromPgu = timeAfterRecievedFromPgu.Seconds + timeAfterRecievedFromPgu.Minutes * 60 + timeAfterRecievedFromPgu.Hours * 3600 + timeAfterRecievedFromPgu.Days * 86400;
 
                     // Share of the received step within the first two steps, converted from
                     // minutes to seconds.
-                    Int32 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
+                    Int64 secondsFromCreateStatementToFirstStatus = (secondsAfterRecievedFromPgu * statementStatusTypeReceivedByPgu.DurationTime.Value * 60) / ((statementStatusTypeReceivedByPgu.DurationTime.Value * 60) + (statementStatusTypeGonnaProcessedInRegion.DurationTime.Value * 60));
                    
                     EPGUStatementStatus lastStatusInFistGroup = new EPGUStatementStatus
                     {

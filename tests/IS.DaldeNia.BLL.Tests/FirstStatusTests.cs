@@ -92,7 +92,8 @@ namespace IS.DaldeNia.BLL.Tests
         {
             Seed(group, Chain, 77);
             var ids = Seed(group, Chain);
-            var created = DateTime.Now.AddHours(-5);
+            // 20 days: the elapsed seconds times the step weights pass Int32.MaxValue.
+            var created = DateTime.Now.AddDays(-20);
 
             Assert.Empty(Generate(method, null, DateTime.Now));
 
@@ -144,20 +145,21 @@ namespace IS.DaldeNia.BLL.Tests
         }
 
         [Fact]
-        public void EducationLicenceWeighsTheFirstTwoStepsByTheirPeriodType()
+        public void EducationLicenceWeighsTheFirstTwoStepsByTheirDurationTime()
         {
             Seed(7, new[] { (10, 1), (20, 1), (1, 2), (1, 2), (1, 2), (1, 2) });
             var created = DateTime.Now.AddSeconds(-10000);
-            // Steps 0 and 1 weigh 60 s each (period type 1 × 60), steps 2-4 an hour each.
-            const int total = 120 + 3 * 3600;
+            // Steps 0 and 1 weigh 10 and 20 minutes, steps 2-4 an hour each.
+            const int total = 600 + 1200 + 3 * 3600;
 
             var statuses = generator.GenerateFirstStatusesAfterCreateStatementEducationLicense(created, PguId, Code, DateTime.Now, Region, null);
 
-            AssertAt(created, 10000, e => e * 60 / total, statuses[1]);
-            AssertAt(created, 10000, e => e * 120 / total, statuses[2]);
-            AssertAt(created, 10000, e => e * (120 + 3600) / total, statuses[3]);
-            AssertAt(created, 10000, e => e * (120 + 7200) / total, statuses[4]);
+            AssertAt(created, 10000, e => e * 600 / total, statuses[1]);
+            AssertAt(created, 10000, e => e * 1800 / total, statuses[2]);
+            AssertAt(created, 10000, e => e * 5400 / total, statuses[3]);
+            AssertAt(created, 10000, e => e * 9000 / total, statuses[4]);
             Assert.InRange(statuses[5].StatusChangeDate.Value, created.AddSeconds(10000), DateTime.Now);
+            Assert.All(statuses, s => Assert.True(s.StatusChangeDate <= DateTime.Now));
         }
 
         [Fact]
