@@ -187,7 +187,6 @@ namespace IS.DaldeNia.BLL.Tests
                 Assert.Null(bll.GetFilesByObjectId(5, "EPGUAttractionStatementCheckupAct"));
 
                 bll.SaveChangePhotocopy(first.Id, Encoding.ASCII.GetBytes("%PDF-signed"));
-                uow.SaveChanges();
             }
             Assert.Equal(("%PDF-signed", "pdf"), (Text(first.Id), Photocopy(first.Id).Type));
         }

@@ -242,7 +242,6 @@ namespace IS.DaldeNia.BLL.Tests
             {
                 var response = new EPGUCertificateIssueStatementBLL(Current.UserRights, uow).ResponseParsingRecordCheckDeprivationSMEV(question, "P1");
                 Assert.Equal((42L, message, status), (response.ResponseId, response.Message, response.StatusId));
-                uow.SaveChanges();
             }
             using (var uow = new UnitOfWork())
             {
@@ -302,21 +301,19 @@ namespace IS.DaldeNia.BLL.Tests
         public void LastNoticeDatetimeIsAddedThenUpdated()
         {
             Store(new PreventionNotice { Person_Id = 2, LastNoticeDatetime = new DateTime(2020, 1, 1) });
-            for (int i = 0; i < 2; i++)
+            var before = DateTime.Now.AddSeconds(-1);
+            using (var uow = new UnitOfWork())
             {
-                var before = DateTime.Now.AddSeconds(-1);
-                using (var uow = new UnitOfWork())
-                {
-                    new PreventionNoticeBLL(Current.UserRights, uow).AddOrUpdateLastNoticeDatetime(1);
-                    uow.SaveChanges();
-                }
-                using (var uow = new UnitOfWork())
-                {
-                    var rows = uow.Context.Set<PreventionNotice>().OrderBy(x => x.Person_Id).ToList();
-                    Assert.Equal(new long[] { 1, 2 }, rows.Select(x => x.Person_Id));
-                    Assert.True(rows[0].LastNoticeDatetime >= before);
-                    Assert.Equal(new DateTime(2020, 1, 1), rows[1].LastNoticeDatetime);
-                }
+                var bll = new PreventionNoticeBLL(Current.UserRights, uow);
+                bll.AddOrUpdateLastNoticeDatetime(1);
+                bll.AddOrUpdateLastNoticeDatetime(1);
+            }
+            using (var uow = new UnitOfWork())
+            {
+                var rows = uow.Context.Set<PreventionNotice>().OrderBy(x => x.Person_Id).ToList();
+                Assert.Equal(new long[] { 1, 2 }, rows.Select(x => x.Person_Id));
+                Assert.True(rows[0].LastNoticeDatetime >= before);
+                Assert.Equal(new DateTime(2020, 1, 1), rows[1].LastNoticeDatetime);
             }
         }
 
@@ -402,7 +399,6 @@ namespace IS.DaldeNia.BLL.Tests
                 var bll = new EPGURegisterMFCDocumentsBLL(new RegionOptionDAO(uow));
                 Assert.Equal(number, bll.GetNumberForRegisterMFCDocuments());
                 bll.IncreaseNumberForRegisterMFCDocuments();
-                uow.SaveChanges();
             }
             using (var uow = new UnitOfWork())
             {

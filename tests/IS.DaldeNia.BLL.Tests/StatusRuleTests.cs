@@ -103,7 +103,6 @@ namespace IS.DaldeNia.BLL.Tests
                 var bll = new EPGUStatementStatusBLL(Current.UserRights, uow);
                 Assert.Null(bll.ChangeDate("p1", older.Id, DateTime.Today));
                 Assert.Equal("Статус не найден.", bll.ChangeDate("p2", newer.Id, DateTime.Today));
-                uow.SaveChanges();
             }
             using (var uow = new UnitOfWork(false))
             {
@@ -111,7 +110,6 @@ namespace IS.DaldeNia.BLL.Tests
                 var bll = new EPGUStatementStatusBLL(Current.UserRights, uow);
                 Assert.Null(bll.DeleteStatus("p1", older.Id));
                 Assert.Equal("Статус не найден.", bll.DeleteStatus("p2", newer.Id));
-                uow.SaveChanges();
             }
             using (var uow = new UnitOfWork(false))
             {

@@ -23,13 +23,14 @@ namespace IS.DaldeNia.DAL.Common
         }
 
         /// <summary>
-        /// Заменяет файл фотокопии; записывается SaveChanges единицы работы.
+        /// Заменяет и сохраняет файл фотокопии.
         /// </summary>
         public void SaveChangePhotocopy(long id, byte[] fileBytes)
         {
             var photocopy = Set.First(x => x.Id == id);
             photocopy.Image = fileBytes;
             photocopy.Type = GetFileType(fileBytes);
+            uow.SaveChanges();
         }
 
         /// <summary>

@@ -27,11 +27,12 @@ namespace IS.DaldeNia.DAL.Common
         }
 
         /// <summary>
-        /// Записывает значение настройки (сохраняет SaveChanges единицы работы).
+        /// Записывает и сохраняет значение настройки.
         /// </summary>
         public void SetOption(long id, string value)
         {
             Get(id).ValueData = value;
+            uow.SaveChanges();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace IS.DaldeNia.DAL.EPGU
         }
 
         /// <summary>
-        /// Записывает результат проверки в заявление; сохраняет его SaveChanges единицы работы.
+        /// Записывает результат проверки в заявление и сохраняет его.
         /// </summary>
         private void SetDeprivation(string pguId, long responseId, string result, byte statusId)
         {
@@ -30,6 +30,7 @@ namespace IS.DaldeNia.DAL.EPGU
             statement.DeprivationCheckResponse_Id = responseId;
             statement.DeprivationCheckResult = result;
             statement.DeprivationCheckStatus = statusId;
+            uow.SaveChanges();
         }
     }
 }

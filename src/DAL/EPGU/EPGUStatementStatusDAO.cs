@@ -22,6 +22,7 @@ namespace IS.DaldeNia.DAL.EPGU
                 return "Статус не найден.";
             }
             status.StatusChangeDate = newDate;
+            uow.SaveChanges();
             return null;
         }
 
@@ -36,6 +37,7 @@ namespace IS.DaldeNia.DAL.EPGU
                 return "Статус не найден.";
             }
             Set.Remove(status);
+            uow.SaveChanges();
             return null;
         }
     }

@@ -13,7 +13,7 @@ namespace IS.DaldeNia.DAL.EPGU
         }
 
         /// <summary>
-        /// Строку записывает SaveChanges единицы работы.
+        /// Добавляет или обновляет строку заявителя и сохраняет её.
         /// </summary>
         public void AddOrUpdateLastNoticeDatetime(long person_Id)
         {
@@ -24,6 +24,7 @@ namespace IS.DaldeNia.DAL.EPGU
                 notice.Person_Id = person_Id;
             }
             notice.LastNoticeDatetime = DateTime.Now;
+            uow.SaveChanges();
         }
     }
 }
