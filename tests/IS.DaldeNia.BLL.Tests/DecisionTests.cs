@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print;
 using IS.DaldeNia.BLL.EPGU;
 using IS.DaldeNia.BLL.EPGU.Print;
@@ -50,7 +52,7 @@ namespace IS.DaldeNia.BLL.Tests
 
         private static IEPGUStatementWithDecision Statement(long group, string serviceCode = null, params EPGURegistrationCar[] cars)
         {
-            IEPGUStatementWithDecision s = group == 1 ? new EPGUCarRegistrationStatement { ServiceCode = serviceCode ?? "CarRegistrationMain", EPGURegistrationCar = cars.ToList(), PhysicalIdentityDocumentType = 21 }
+            IEPGUStatementWithDecision s = group == 1 ? new EPGUCarRegistrationStatement { ServiceCode = serviceCode ?? "CarRegistrationMain", EPGURegistrationCar = cars.ToList(), PhysicalIdentityDocumentType = 21, StatementDate = new DateTime(2026, 7, 15, 10, 30, 0) }
                 : group == 2 ? new EPGUCarCheckupStatement { ServiceCode = "CarCheckup", EPGUCheckupCar = new List<EPGUCheckupCar> { new EPGUCheckupCar { CarName = "Трактор", Mark = "МТЗ", Grz = "1234АА77", WorkNumber = "W1" } } }
                 : group == 4 ? new EPGUCertificateIssueStatement { ServiceCode = "CertificateIssue", PhysicalPhone = "911" }
                 : new EPGUAttractionStatement { ServiceCode = "AttractionRegistration", AttractionMark = "Колесо", WorkNumber = "W-7", PotentialBiomechanicalRisk = "Высокий" };
@@ -148,6 +150,8 @@ namespace IS.DaldeNia.BLL.Tests
                 Assert.Contains(negative, text);
                 // The partial refusal is printed without the cause.
                 Assert.Equal(code != 1086, text.Contains("Нет ПТС"));
+                // Dates print day first (ru-RU), whatever the machine's culture.
+                Assert.Equal(prefix == "C" && code == 1030, text.Contains("Дата заявления: 15.07.2026 10:30:00"));
             }
         }
 
@@ -313,11 +317,9 @@ namespace IS.DaldeNia.BLL.Tests
             var text = Printed();
             Assert.Contains(operationType == null ? "Уведомление об отказе в предоставлении услуги (аттракционы)" : "Уведомление о результате оказания услуги", text);
             Assert.Contains("Колесо", text);
-            var boxes = text.Split('\n').Where(l => l.Contains("<p>[")).ToList();
-            for (int i = 1; i <= 6; i++)
-            {
-                Assert.Equal(i == box, boxes[i - 1].Contains("[x]"));
-            }
+            // An unticked box prints the character of the entity the caller hands, not the entity's text.
+            var boxes = Regex.Matches(text, "<span class=\"box\">(.*?)</span>").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
+            Assert.Equal(Enumerable.Range(1, 6).Select(i => i == box ? "x" : "¨"), boxes);
         }
 
         [Fact]

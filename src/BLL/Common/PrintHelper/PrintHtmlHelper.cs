@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -61,7 +63,8 @@ namespace IS.DaldeNia.BLL.Common.PrintHelper
         }
 
         /// <summary>
-        /// Ставит значение в поле {key}: HTML-кодируется, переводы строк становятся &lt;br/&gt;.
+        /// Ставит значение в поле {key}: формат ru-RU, сущности HTML раскодируются, затем значение HTML-кодируется,
+        /// переводы строк становятся &lt;br/&gt;.
         /// </summary>
         public static void SetTemplate(object doc, object word, string key, object value)
         {
@@ -161,7 +164,8 @@ namespace IS.DaldeNia.BLL.Common.PrintHelper
 
         private static string Encode(object value)
         {
-            return WebUtility.HtmlEncode(Convert.ToString(value) ?? string.Empty).Replace("\r\n", "<br/>").Replace("\n", "<br/>");
+            var text = Convert.ToString(value, CultureInfo.GetCultureInfo("ru-RU")) ?? string.Empty;
+            return WebUtility.HtmlEncode(WebUtility.HtmlDecode(text)).Replace("\r\n", "<br/>").Replace("\n", "<br/>");
         }
 
         /// <summary>
@@ -207,7 +211,7 @@ namespace IS.DaldeNia.BLL.Common.PrintHelper
         }
 
         /// <summary>
-        /// Штамп электронной подписи: рамка с подписантом, должностью и датой.
+        /// Штамп электронной подписи: рамка с подписантом, должностью и датой, по ширине самой длинной строки.
         /// </summary>
         private static void DrawStamp(PdfPage page, SignField signField, Inspector inspector)
         {
@@ -215,7 +219,6 @@ namespace IS.DaldeNia.BLL.Common.PrintHelper
             var lineHeight = font.GetHeight();
             using (var graphics = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append))
             {
-                graphics.DrawRectangle(new XPen(XColors.DarkBlue, 1), signField.X, signField.Y, StampWidth, StampHeight);
                 var lines = new[]
                 {
                     "ДОКУМЕНТ ПОДПИСАН ЭЛЕКТРОННОЙ ПОДПИСЬЮ",
@@ -223,10 +226,12 @@ namespace IS.DaldeNia.BLL.Common.PrintHelper
                     "Должность: " + inspector.Post,
                     "Дата: " + DateTime.Now.ToString("dd.MM.yyyy")
                 };
+                var width = Math.Max(StampWidth, lines.Max(x => graphics.MeasureString(x, font).Width) + 12);
+                graphics.DrawRectangle(new XPen(XColors.DarkBlue, 1), signField.X, signField.Y, width, StampHeight);
                 for (int i = 0; i < lines.Length; i++)
                 {
                     graphics.DrawString(lines[i], font, XBrushes.DarkBlue,
-                        new XRect(signField.X + 6, signField.Y + 6 + i * (lineHeight + 2), StampWidth - 12, lineHeight), XStringFormats.TopLeft);
+                        new XRect(signField.X + 6, signField.Y + 6 + i * (lineHeight + 2), width - 12, lineHeight), XStringFormats.TopLeft);
                 }
             }
         }
