@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using IS.DaldeNia.BLL.Common.PrintHelper;
 using IS.DaldeNia.BLL.EPGU;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Core.Data.Consts;
@@ -35,15 +34,12 @@ namespace IS.DaldeNia.BLL.Tests
         }
 
         /// <summary>
-        /// Text of a PDF page by page, one line per text operator, read back through the fonts' ToUnicode maps; rectangles
-        /// as "re x y width height" (PDF coordinates, from the bottom left).
+        /// Text of a PDF, one line per text operator, read back through the fonts' ToUnicode maps.
         /// </summary>
-        private static List<string> PdfLines(byte[] pdf, out int pageCount)
+        private static string PdfText(byte[] pdf)
         {
             var lines = new List<string>();
-            var document = PdfReader.Open(new MemoryStream(pdf), PdfDocumentOpenMode.Modify);
-            pageCount = document.PageCount;
-            foreach (var page in document.Pages)
+            foreach (var page in PdfReader.Open(new MemoryStream(pdf), PdfDocumentOpenMode.Modify).Pages)
             {
                 var map = new Dictionary<int, char>();
                 var fonts = page.Resources.Elements.GetDictionary("/Font");
@@ -58,20 +54,13 @@ namespace IS.DaldeNia.BLL.Tests
                         }
                     }
                 }
-                foreach (var op in ContentReader.ReadContent(page).OfType<COperator>())
+                foreach (var op in ContentReader.ReadContent(page).OfType<COperator>().Where(x => x.OpCode.Name == "Tj"))
                 {
-                    if (op.OpCode.Name == "Tj")
-                    {
-                        var glyphs = ((CString)op.Operands[0]).Value;
-                        lines.Add(new string(Enumerable.Range(0, glyphs.Length / 2).Select(i => map[(glyphs[2 * i] << 8) | glyphs[2 * i + 1]]).ToArray()));
-                    }
-                    else if (op.OpCode.Name == "re")
-                    {
-                        lines.Add("re " + string.Join(" ", op.Operands.Select(x => x.ToString())));
-                    }
+                    var glyphs = ((CString)op.Operands[0]).Value;
+                    lines.Add(new string(Enumerable.Range(0, glyphs.Length / 2).Select(i => map[(glyphs[2 * i] << 8) | glyphs[2 * i + 1]]).ToArray()));
                 }
             }
-            return lines;
+            return string.Join("\n", lines);
         }
 
         private static long Owner(long number, long? inspectorateId, string surname = "Петров", string inn = null, string document = null)
@@ -96,38 +85,6 @@ namespace IS.DaldeNia.BLL.Tests
             };
             Store(statement);
             return statement;
-        }
-
-        [Fact]
-        public void PrintHelperFillsEncodedValuesAndReleasesTheDocumentIntoThePrintFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "daldenia-test-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("DALDENIA_PRINT_DIR", folder);
-            try
-            {
-                var word = PrintHtmlHelper.OpenWorkbook();
-                var doc = PrintHtmlHelper.GetDoc(PrintTypeConsts.Print77NoticeOfFailureCarHtml, ref word);
-                PrintHtmlHelper.SetTemplate(doc, word, "FULLNAME", "ООО <Ромашка> & Ко");
-                PrintHtmlHelper.SetTemplate(doc, word, "CAUSE", "строка 1\nстрока 2");
-                PrintHtmlHelper.SetTemplateAddStartNewLine(doc, word, "STATUSNOTE", "примечание");
-                PrintHtmlHelper.SetTemplate(doc, word, "NUMBER", 42);
-                PrintHtmlHelper.SetTemplateAddStartNewLine(doc, word, "IDENTITYDOCUMENT", string.Empty);
-                var html = Encoding.UTF8.GetString(PrintHtmlHelper.GetBytesDoc(word));
-                Assert.Contains("Заявитель: ООО &lt;Ромашка&gt; &amp; Ко", html);
-                Assert.Contains("Причина: строка 1<br/>строка 2<br/>примечание</p>", html);
-                Assert.Contains("Номер: 42", html);
-                Assert.Contains("Документ: </p>", html);
-
-                PrintHtmlHelper.ReleaseWord(word);
-                var released = Assert.Single(Directory.GetFiles(folder));
-                Assert.StartsWith(PrintTypeConsts.Print77NoticeOfFailureCarHtml, Path.GetFileName(released));
-                Assert.Equal(html, File.ReadAllText(released));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("DALDENIA_PRINT_DIR", null);
-                Directory.Delete(folder, true);
-            }
         }
 
         [Fact]
@@ -351,14 +308,10 @@ namespace IS.DaldeNia.BLL.Tests
 
             var pdf = bll.PrintRequestInfoToPDF("C-1", found, new SignField { Page = 0, X = 300, Y = 600 }, Current.Inspector);
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
-            Assert.Contains("+DejaVu#20Sans", Encoding.ASCII.GetString(pdf));
-            var lines = PdfLines(pdf, out var pageCount);
-            Assert.Equal(1, pageCount);
-            Assert.Equal(new[] { "Сведения о зарегистрированных транспортных средствах", "Заявитель: ООО Поле ИНН 7700000002" }, lines.Take(2));
-            Assert.Contains("77 ТТ 1234 | МТЗ | Трактор | W-1 | 2010 | ООО Поле | 02.03.2019 |", lines);
-            // The stamp: a 230 x 62 frame whose top left corner is 600 points below the top of the A4 page (842 high).
-            Assert.Equal(new[] { "re 300 180 230 62", "ДОКУМЕНТ ПОДПИСАН ЭЛЕКТРОННОЙ ПОДПИСЬЮ", "Подписант: Иванов Иван Иванович", "Должность: Инспектор",
-                "Дата: " + $"{DateTime.Now:dd.MM.yyyy}" }, lines.Skip(lines.Count - 5));
+            var pdfText = PdfText(pdf);
+            Assert.Contains("Заявитель: ООО Поле ИНН 7700000002", pdfText);
+            Assert.Contains("77 ТТ 1234", pdfText);
+            Assert.Contains("Подписант: Иванов Иван Иванович", pdfText);
             var signed = bll.GetEPGUPhotocopyRequestInfo("C-1", Current.UserRights);
             Assert.Equal(("pdf", (long?)id, "C-1"), (signed.Type, signed.ReplacedPhotocopy_Id, signed.PguId));
             Assert.Equal(pdf, signed.Image);

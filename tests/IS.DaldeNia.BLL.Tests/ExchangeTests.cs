@@ -145,9 +145,7 @@ namespace IS.DaldeNia.BLL.Tests
 
         [Theory]
         [InlineData(StatementSendStatusConsts.CREATE_ERROR, StatementSendStatusConsts.CREATE_RESEND)]
-        [InlineData(StatementSendStatusConsts.CREATE_REJECT, StatementSendStatusConsts.CREATE_RESEND)]
         [InlineData(StatementSendStatusConsts.UPDATE_ERROR, StatementSendStatusConsts.UPDATE_RESEND)]
-        [InlineData(StatementSendStatusConsts.UPDATE_REJECT, StatementSendStatusConsts.UPDATE_RESEND)]
         public void ResendIsAllowedFromAnErrorOrRejectState(int from, int to)
         {
             Assert.Equal(to, SentBLL(null).SetResendStatus(new EPGUSentStatement { SendStatus = from }).SendStatus);

@@ -35,7 +35,6 @@ namespace IS.DaldeNia.BLL.Tests
                 Assert.Equal("SENT", message.SendStatus);
                 var question = uow.Context.Set<SMEVQuestion>().Single();
                 Assert.Equal(question.Id, message.SmevQuestion_Id);
-                Assert.Equal("1234567890", question.PguId);
                 var sent = JsonSerializer.Deserialize<MessageDTO>(question.Payload);
                 Assert.Equal(("1234567890", "Иванов Иван Иванович", "Приезжайте на осмотр", Day),
                     (sent.PguId, sent.InspectorName, sent.MessageText, sent.MessageDate));

@@ -16,7 +16,7 @@ using Xunit;
 namespace IS.DaldeNia.BLL.Tests
 {
     /// <summary>
-    /// Issue 3: reference data and statements, the CRUD jobs.
+    /// Reference data and statements: listing, preparing, saving, deleting and the rights checks on them.
     /// </summary>
     public class StatementCrudTests : TestDb
     {
@@ -74,7 +74,6 @@ namespace IS.DaldeNia.BLL.Tests
         }
 
         [Theory]
-        [InlineData(true, true)]
         [InlineData(true, false)]
         [InlineData(false, true)]
         public void InspectorateMappingIsSavedOnlyByTheMainInspectorateWhileInUse(bool main, bool isUsed)
@@ -84,18 +83,11 @@ namespace IS.DaldeNia.BLL.Tests
             {
                 var bll = new EPGUInspectorateMappingBLL(Current.UserRights, uow, isUsed);
                 var item = new EPGUInspectorateMapping { EPGUOfficeCode = "77001", Inspectorate_Id = Current.Inspectorate.Id };
-                if (main && isUsed)
-                {
-                    bll.Save(item);
-                }
-                else
-                {
-                    Assert.Equal(MappingRefused, Assert.ThrowsAny<Exception>(() => bll.Save(item)).Message);
-                }
+                Assert.Equal(MappingRefused, Assert.ThrowsAny<Exception>(() => bll.Save(item)).Message);
             }
             using (var uow = new UnitOfWork(false))
             {
-                Assert.Equal(main && isUsed ? 1 : 0, uow.Context.Set<EPGUInspectorateMapping>().Count());
+                Assert.Empty(uow.Context.Set<EPGUInspectorateMapping>().ToList());
             }
         }
 

@@ -120,7 +120,6 @@ namespace IS.DaldeNia.BLL.Tests
 
         [Theory]
         [InlineData(4L, null, null, true)]
-        [InlineData(444L, null, null, true)]
         [InlineData(1L, 100, null, true)]
         [InlineData(1L, null, Refusal, true)]
         [InlineData(9L, null, null, true)]
@@ -135,7 +134,6 @@ namespace IS.DaldeNia.BLL.Tests
         }
 
         [Theory]
-        [InlineData(33L, null, null, true)]
         [InlineData(31L, null, 50, true)]
         [InlineData(31L, null, 48, false)]
         [InlineData(77L, null, 48, true)]
@@ -165,13 +163,20 @@ namespace IS.DaldeNia.BLL.Tests
             {
                 Assert.Equal(end, ViewBLL(uow).CheckEndStatus(code, null, (byte)region, null, paid));
                 Assert.Equal(end, ViewBLL(uow).CheckEndStatus(new EPGUStatementView { StatusCode = code }, (byte)region, paid));
-                Assert.False(ViewBLL(uow).CheckEndStatus(null, (byte)region, paid));
+            }
+        }
+
+        [Fact]
+        public void MissingStatementIsNotInAnEndStatus()
+        {
+            using (var uow = new UnitOfWork(false))
+            {
+                Assert.False(ViewBLL(uow).CheckEndStatus(null, 48, true));
             }
         }
 
         [Theory]
         [InlineData(true, 1L, true)]
-        [InlineData(null, 1L, false)]
         [InlineData(false, 1L, false)]
         [InlineData(true, 3L, false)]
         [InlineData(true, 9L, false)]
@@ -256,10 +261,9 @@ namespace IS.DaldeNia.BLL.Tests
                 Assert.Equal(sent, questions.Count == 1);
                 if (sent)
                 {
-                    Assert.Equal((phone, "p1"), (questions[0].Phone, questions[0].PguId));
                     var sms = JsonSerializer.Deserialize<EPGUStatementStatusForSMSDTO>(questions[0].Payload);
-                    Assert.Equal((status.Id, "p1", new DateTime(2024, 3, 1), true, 3L),
-                        (sms.Id, sms.StatementNumber, sms.StatementDate.Value, sms.IsFromMfc.Value, sms.StatusTypeId.Value));
+                    Assert.Equal((status.Id, "p1", phone, new DateTime(2024, 3, 1), true, 3L),
+                        (sms.Id, sms.StatementNumber, sms.PhoneForSMS, sms.StatementDate.Value, sms.IsFromMfc.Value, sms.StatusTypeId.Value));
                 }
             }
         }

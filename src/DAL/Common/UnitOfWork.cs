@@ -23,7 +23,7 @@ namespace IS.DaldeNia.DAL.Common
         }
 
         /// <summary>
-        /// As the caller passed it; no caller shows a check that depends on it.
+        /// Whether the caller asked for its changes to be checked, as passed to the constructor.
         /// </summary>
         public bool CheckChanges { get; }
     }
