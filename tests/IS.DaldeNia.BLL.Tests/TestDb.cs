@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.DAL.Common;
 using Microsoft.EntityFrameworkCore;
+using Npgsql;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,10 +13,17 @@ using Xunit;
 namespace IS.DaldeNia.BLL.Tests
 {
     /// <summary>
-    /// Base of the database tests: every table is emptied and an inspector of the main inspectorate signs in.
+    /// Base of the database tests: they run in their own database daldenia_test (on the server that DALDENIA_DB
+    /// names), every table is emptied and an inspector of the main inspectorate signs in.
     /// </summary>
     public abstract class TestDb
     {
+        static TestDb()
+        {
+            Environment.SetEnvironmentVariable("DALDENIA_DB",
+                new NpgsqlConnectionStringBuilder(DaldeNiaContext.ConnectionString) { Database = "daldenia_test" }.ConnectionString);
+        }
+
         protected TestDb()
         {
             using (var uow = new UnitOfWork())
