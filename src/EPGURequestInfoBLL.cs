@@ -172,12 +172,12 @@ namespace IS.DaldeNia.BLL.EPGU
                     // returned.
                     if (!string.IsNullOrEmpty(juridicalInn))
                     {
-                        // For companies the order is reversed: all inspectorates are searched
-                        // first, and the current one is searched only if that finds nothing.
-                        foundPersons = personViewDAO.GetPersonByINNAllInspectorates(juridicalInn);
+                        // As for persons, the current inspectorate is searched first, and all
+                        // inspectorates only if that finds nothing.
+                        foundPersons = personViewDAO.GetPersonByINN(juridicalInn, currentInspectorateId);
                         if (foundPersons.Count == 0)
                         {
-                            foundPersons = personViewDAO.GetPersonByINN(juridicalInn, currentInspectorateId);
+                            foundPersons = personViewDAO.GetPersonByINNAllInspectorates(juridicalInn);
                         }
                     }
                 }

@@ -276,9 +276,7 @@ namespace IS.DaldeNia.BLL.EPGU
         /// <returns>Новый sentStatement.</returns>
         public EPGUSentStatement SetUpdateSentStatus(EPGUSentStatement sentStatement, long? smevQuestion_Id, string smevIdentifier)
         {
-            // Sets UPDATE_ACCEPT rather than a separate sent state, so from here on a delivered
-            // update and an accepted one look the same.
-            sentStatement.SendStatus = StatementSendStatusConsts.UPDATE_ACCEPT;
+            sentStatement.SendStatus = StatementSendStatusConsts.UPDATE_SENT;
             sentStatement.UpdateDate = DateTime.Now;
             sentStatement.ErrorText = null;
             sentStatement.SMEVQuestion_Id = smevQuestion_Id;

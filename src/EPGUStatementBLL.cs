@@ -250,9 +250,9 @@ namespace IS.DaldeNia.BLL.EPGU
 
                     if (statement.EPGURegistrationCar?.Count > 0)
                     {
-                        // If no car matches, car is null and car.Id throws; that exception is
-                        // wrapped as the generic error below.
                         var car = statement.EPGURegistrationCar.FirstOrDefault(x => x.Operation_Id == operation_Id);
+                        if (car == null)
+                            return false;
 
                         // The photocopy object type is the statement class name followed by the
                         // document-type suffix, and it must match how attachments were stored.
@@ -289,8 +289,7 @@ namespace IS.DaldeNia.BLL.EPGU
 
         /// <summary>
         /// True when the first car matched by plate, plate from operation, or work number has a
-        /// checkup act attached. The plate from the application is compared only if it is
-        /// non-blank.
+        /// checkup act attached. Only non-blank values are compared; with no match it is false.
         /// </summary>
         public bool IsExistActCheckup(string pguId, string grz, string workNumber)
         {
@@ -304,8 +303,10 @@ namespace IS.DaldeNia.BLL.EPGU
                     {
                         EPGUCheckupCar car = statement.EPGUCheckupCar
                             .FirstOrDefault(x => (!String.IsNullOrWhiteSpace(x.Grz) && x.Grz.Equals(grz))
-                                           || x.GrzFromOperation == grz
-                                           || x.WorkNumber == workNumber);
+                                           || (!String.IsNullOrWhiteSpace(grz) && x.GrzFromOperation == grz)
+                                           || (!String.IsNullOrWhiteSpace(workNumber) && x.WorkNumber == workNumber));
+                        if (car == null)
+                            return false;
 
                         string objectType = $"{nameof(EPGUCarCheckupStatement)}{EPGUPhotocopyTypeConsts.CheckupAct}";
                         var photocopies = new EPGUPhotocopyBLL(CheckUserRight._userRights, uow).GetByObjectTypeAndId(objectType, car.Id);

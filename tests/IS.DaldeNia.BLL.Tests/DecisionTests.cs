@@ -168,6 +168,14 @@ namespace IS.DaldeNia.BLL.Tests
             Assert.Equal("- Трактор МТЗ 1234АА77", EPGUPrintStatementStatusRegion77.GetCarsStatement(PguId, false));
         }
 
+        [Fact]
+        public void LegalEntityDecisionNamesTheOrganisationNotItsRepresentative()
+        {
+            var legal = new EPGUCarRegistrationStatement { IsPhysical = false, JuridicalName = "ООО Ромашка", PhysicalFirstname = "Петр" };
+            var text = Encoding.UTF8.GetString(EPGUPrintStatementStatusRegion77.PrintAnswerNegativeCar(legal, Status(1030, "X"), null));
+            Assert.Contains("ООО Ромашка", text);
+        }
+
         [Theory]
         [InlineData(2, "(технический осмотр)")]
         [InlineData(4, "(удостоверение)")]
@@ -395,6 +403,7 @@ namespace IS.DaldeNia.BLL.Tests
                 Assert.False(bll.IsExistSvrElectronic(PguId, 8));
                 EPGUPhotocopySaveFileBLL.SaveEpguSvrElectronic(new byte[] { 1 }, registration.EPGURegistrationCar, new CarView { Id = 8, SvrSerie = "7" });
                 Assert.True(bll.IsExistSvrElectronic(PguId, 8));
+                Assert.False(bll.IsExistSvrElectronic(PguId, 9));
                 Assert.False(bll.IsExistSvrElectronic(" ", 8));
             }
 
@@ -408,6 +417,8 @@ namespace IS.DaldeNia.BLL.Tests
                 EPGUPhotocopySaveFileBLL.SaveEPGUFile(new byte[] { 1 }, checkupCar.Id, "EPGUCarCheckupStatementCheckupAct");
                 Assert.True(bll.IsExistActCheckup(PguId, "нет", "W1"));
                 Assert.True(bll.IsExistActCheckup(PguId, "1234АА77", null));
+                // No plate and another work number: no car of the statement is meant.
+                Assert.False(bll.IsExistActCheckup(PguId, null, "W2"));
             }
         }
     }

@@ -229,8 +229,8 @@ namespace IS.DaldeNia.BLL.Tests
 
             Owner(5, other, "ООО", inn: "7700000001");
             Owner(6, current, "ООО", inn: "7700000001");
-            // Juridical: all inspectorates first, so the first stored owner wins over the one of the current inspectorate.
-            Assert.Equal(5L, bll.FoundPersonNumberByRequisites(false, null, null, null, null, null, "7700000001", current));
+            // Juridical: the owner of the current inspectorate wins over the first stored one of another.
+            Assert.Equal(6L, bll.FoundPersonNumberByRequisites(false, null, null, null, null, null, "7700000001", current));
             Assert.Null(bll.FoundPersonNumberByRequisites(false, "Петр", "Петров", null, null, null, "", current));
         }
 

@@ -95,7 +95,7 @@ namespace IS.DaldeNia.BLL.Tests
             bll.PrepareUpdateForSend(sent, 11);
             Assert.NotNull(sent.UpdateDate);
             bll.SetUpdateSentStatus(sent, 6, "smev-2");
-            Assert.Equal((StatementSendStatusConsts.UPDATE_ACCEPT, 6L), (sent.SendStatus, sent.SMEVQuestion_Id));
+            Assert.Equal((StatementSendStatusConsts.UPDATE_SENT, 6L), (sent.SendStatus, sent.SMEVQuestion_Id));
             bll.SetUpdateErrorStatus(sent, "ошибка");
             Assert.Equal(StatementSendStatusConsts.UPDATE_ERROR, sent.SendStatus);
             bll.SetUpdateRejectStatus(sent, "отказ");

@@ -49,5 +49,10 @@ namespace IS.DaldeNia.Core.Data.Consts.EPGU
         /// Запрос обновления подготовлен к переотправке.
         /// </summary>
         public const int UPDATE_RESEND = 9;
+
+        /// <summary>
+        /// Запрос обновления отправлен в СМЭВ.
+        /// </summary>
+        public const int UPDATE_SENT = 10;
     }
 }

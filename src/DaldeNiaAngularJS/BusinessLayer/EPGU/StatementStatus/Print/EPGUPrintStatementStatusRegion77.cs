@@ -93,7 +93,10 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                         // The name of the identity document type is looked up only for physical
                         // persons with a document type code. An unknown code leaves it null, and
                         // the template then prints the number without a type.
-                        typeIdentityDocumentName = new IdentityDocumentTypeDAO(new UnitOfWork(false)).GetByCode(registrationStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        using (UnitOfWork unitOfWork = new UnitOfWork(false))
+                        {
+                            typeIdentityDocumentName = new IdentityDocumentTypeDAO(unitOfWork).GetByCode(registrationStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        }
                     }
                 }
 
@@ -269,7 +272,10 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 {
                     if (epguCertificateIssueStatement.PhysicalIdentityDocumentType.HasValue)
                     {
-                        typeIdentityDocumentName = new IdentityDocumentTypeDAO(new UnitOfWork(false)).GetByCode(epguCertificateIssueStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        using (UnitOfWork unitOfWork = new UnitOfWork(false))
+                        {
+                            typeIdentityDocumentName = new IdentityDocumentTypeDAO(unitOfWork).GetByCode(epguCertificateIssueStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        }
                     }
                 }
 
@@ -414,7 +420,10 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 {
                     if (carCheckupStatement.PhysicalIdentityDocumentType.HasValue)
                     {
-                        typeIdentityDocumentName = new IdentityDocumentTypeDAO(new UnitOfWork(false)).GetByCode(carCheckupStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        using (UnitOfWork unitOfWork = new UnitOfWork(false))
+                        {
+                            typeIdentityDocumentName = new IdentityDocumentTypeDAO(unitOfWork).GetByCode(carCheckupStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        }
                     }
                 }
 
@@ -586,7 +595,10 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 {
                     if (attractionStatement.PhysicalIdentityDocumentType.HasValue)
                     {
-                        typeIdentityDocumentName = new IdentityDocumentTypeDAO(new UnitOfWork(false)).GetByCode(attractionStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        using (UnitOfWork unitOfWork = new UnitOfWork(false))
+                        {
+                            typeIdentityDocumentName = new IdentityDocumentTypeDAO(unitOfWork).GetByCode(attractionStatement.PhysicalIdentityDocumentType.Value)?.Name;
+                        }
                     }
                 }
                 if (IsServiceProvidedStatusWithPrefix(statusType))
@@ -994,7 +1006,11 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 // The status type is loaded again here, so the positive template follows the
                 // status code alone, with no prefix check. Code 1086 chooses the partially
                 // positive template and adds the vehicle list.
-                var sType = new EPGUStatementStatusTypeDAO(new UnitOfWork(false)).GetById(status.StatusCode.Value);
+                EPGUStatementStatusType sType;
+                using (UnitOfWork unitOfWork = new UnitOfWork(false))
+                {
+                    sType = new EPGUStatementStatusTypeDAO(unitOfWork).GetById(status.StatusCode.Value);
+                }
                 var isPartially = false;
                 switch (sType.Code)
                 {
@@ -1364,8 +1380,11 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
         {
             try
             {
-                EPGUPhotocopyBLL bll = new EPGUPhotocopyBLL(Current.UserRights, new UnitOfWork(false));
-                return bll.GetFilesByObjectId(carId, objectType);
+                using (UnitOfWork unitOfWork = new UnitOfWork(false))
+                {
+                    EPGUPhotocopyBLL bll = new EPGUPhotocopyBLL(Current.UserRights, unitOfWork);
+                    return bll.GetFilesByObjectId(carId, objectType);
+                }
             }
             catch (Exception ex)
             {
@@ -1379,9 +1398,12 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
         {
             try
             {
-                var epguPhotocopy = new EPGUPhotocopyDAO(new UnitOfWork(false));
-                var answer = epguPhotocopy.GetAnswerById(photocopyId);
-                return answer?.Image;
+                using (UnitOfWork unitOfWork = new UnitOfWork(false))
+                {
+                    var epguPhotocopy = new EPGUPhotocopyDAO(unitOfWork);
+                    var answer = epguPhotocopy.GetAnswerById(photocopyId);
+                    return answer?.Image;
+                }
             }
             catch (Exception ex)
             {
@@ -1472,9 +1494,8 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
         private static string GetFullName(IEPGUStatement statement)
         {
             var fullName = string.Empty;
-            // A non-empty first name selects the personal name even when IsPhysical is false, so a
-            // legal entity with a first name filled in prints that name instead of JuridicalName.
-            if ((statement.IsPhysical == true && !string.IsNullOrEmpty(statement.PhysicalSurname)) || !string.IsNullOrEmpty(statement.PhysicalFirstname))
+            // A physical person with a surname or first name prints that name; others print JuridicalName.
+            if (statement.IsPhysical == true && (!string.IsNullOrEmpty(statement.PhysicalSurname) || !string.IsNullOrEmpty(statement.PhysicalFirstname)))
             {
                 fullName = string.Format("{0} {1} {2}", statement.PhysicalSurname, statement.PhysicalFirstname, statement.PhysicalMiddlename).Trim();
             }
