@@ -265,34 +265,34 @@ namespace IS.DaldeNia.BLL.EPGU.Print
             PrintHtmlHelper.SetTemplate(doc, word, "POSITION", inspector.Post);
             PrintHtmlHelper.SetTemplate(doc, word, "INPECTIONNAME", inspector.InitialsName);
 
-            // x marks a ticked box and y is the HTML entity used for an unticked one. Every box
-            // gets one of the two, so no placeholder is left unfilled.
-            var x = "x";
-            var y = "&uml;";
+            // "x" marks a ticked box and the HTML entity an unticked one. Every box gets one of
+            // the two, so no placeholder is left unfilled.
+            var ticked = "x";
+            var unticked = "&uml;";
             if (operationType != null || isSuspension != null)
             {
                 // Once either argument is given, at most one of p1 and p3 to p5 is ticked, and
                 // only if the operation type matches and it is not a suspension. p2 wins whenever
                 // isSuspension is true, and p6 is never ticked in this branch.
-                PrintHtmlHelper.SetTemplate(doc, word, "p1", operationType == 1L && isSuspension != true ? x : y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p2", isSuspension == true ? x : y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p3", operationType == 95L && isSuspension != true ? x : y);
+                PrintHtmlHelper.SetTemplate(doc, word, "p1", operationType == 1L && isSuspension != true ? ticked : unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p2", isSuspension == true ? ticked : unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p3", operationType == 95L && isSuspension != true ? ticked : unticked);
                 // p4 is tied to the platform deregistration constant, while p1, p3 and p5 are
                 // compared against literal type ids.
-                PrintHtmlHelper.SetTemplate(doc, word, "p4", operationType == PlatformOperationTypeConsts.AttractionDeregistrationOperation && isSuspension != true ? x : y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p5", operationType == 94L && isSuspension != true ? x : y);
+                PrintHtmlHelper.SetTemplate(doc, word, "p4", operationType == PlatformOperationTypeConsts.AttractionDeregistrationOperation && isSuspension != true ? ticked : unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p5", operationType == 94L && isSuspension != true ? ticked : unticked);
                 // If isSuspension is false and the operation type matches none of the cases, every
                 // box stays unticked.
-                PrintHtmlHelper.SetTemplate(doc, word, "p6", y);
+                PrintHtmlHelper.SetTemplate(doc, word, "p6", unticked);
             }
             else
             {
-                PrintHtmlHelper.SetTemplate(doc, word, "p1", y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p2", y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p3", y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p4", y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p5", y);
-                PrintHtmlHelper.SetTemplate(doc, word, "p6", x);
+                PrintHtmlHelper.SetTemplate(doc, word, "p1", unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p2", unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p3", unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p4", unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p5", unticked);
+                PrintHtmlHelper.SetTemplate(doc, word, "p6", ticked);
             }
 
             PrintHtmlHelper.ReleaseWord(word);
@@ -372,11 +372,11 @@ namespace IS.DaldeNia.BLL.EPGU.Print
       // becomes "Ivanov Ivan". Otherwise the juridical name is used, and an empty string results
       // when neither applies.
       if (statement.IsPhysical == true &&
-          (!string.IsNullOrEmpty(((IEPGUPhysicalTarget)statement).PhysicalSurname) ||
-              !string.IsNullOrEmpty(((IEPGUPhysicalTarget)statement).PhysicalFirstname)))
-        fullName = $"{((IEPGUPhysicalTarget) statement).PhysicalSurname} {((IEPGUPhysicalTarget) statement).PhysicalFirstname} {((IEPGUPhysicalTarget) statement).PhysicalMiddlename}".Trim();
-      else if (!string.IsNullOrEmpty(((IEPGUBaseJuridicalTarget)statement).JuridicalName))
-        fullName = ((IEPGUBaseJuridicalTarget) statement).JuridicalName;
+          (!string.IsNullOrEmpty(statement.PhysicalSurname) ||
+              !string.IsNullOrEmpty(statement.PhysicalFirstname)))
+        fullName = $"{statement.PhysicalSurname} {statement.PhysicalFirstname} {statement.PhysicalMiddlename}".Trim();
+      else if (!string.IsNullOrEmpty(statement.JuridicalName))
+        fullName = statement.JuridicalName;
 
       return fullName;
     }
@@ -389,7 +389,7 @@ namespace IS.DaldeNia.BLL.EPGU.Print
       // The nine address parts are joined with commas whether empty or not. Trim(',') removes only
       // the outer commas, and RemoveCommas then collapses inner runs, so "101000,,,Moscow" becomes
       // "101000,Moscow". A null IsPhysical is treated as juridical.
-      string address = statement.IsPhysical != true ? $"{((IEPGUBaseJuridicalTarget)statement).JuridicalIndex},{((IEPGUBaseJuridicalTarget)statement).JuridicalDistrict},{((IEPGUBaseJuridicalTarget)statement).JuridicalRegionDistrict},{((IEPGUBaseJuridicalTarget)statement).JuridicalCity}," + $"{((IEPGUBaseJuridicalTarget)statement).JuridicalVillage},{((IEPGUBaseJuridicalTarget)statement).JuridicalStreet},{((IEPGUBaseJuridicalTarget)statement).JuridicalHouseNumber},{((IEPGUBaseJuridicalTarget)statement).JuridicalBuilding},{((IEPGUBaseJuridicalTarget)statement).JuridicalApartmentNumber}".Trim(',') : $"{((IEPGUPhysicalTarget)statement).PhysicalIndex},{((IEPGUPhysicalTarget)statement).PhysicalDistrict},{((IEPGUPhysicalTarget)statement).PhysicalRegionDistrict},{((IEPGUPhysicalTarget)statement).PhysicalCity}," + $"{((IEPGUPhysicalTarget)statement).PhysicalVillage},{((IEPGUPhysicalTarget)statement).PhysicalStreet},{((IEPGUPhysicalTarget)statement).PhysicalHouseNumber},{((IEPGUPhysicalTarget)statement).PhysicalBuilding},{((IEPGUPhysicalTarget)statement).PhysicalApartmentNumber}".Trim(',');
+      string address = statement.IsPhysical != true ? $"{statement.JuridicalIndex},{statement.JuridicalDistrict},{statement.JuridicalRegionDistrict},{statement.JuridicalCity}," + $"{statement.JuridicalVillage},{statement.JuridicalStreet},{statement.JuridicalHouseNumber},{statement.JuridicalBuilding},{statement.JuridicalApartmentNumber}".Trim(',') : $"{statement.PhysicalIndex},{statement.PhysicalDistrict},{statement.PhysicalRegionDistrict},{statement.PhysicalCity}," + $"{statement.PhysicalVillage},{statement.PhysicalStreet},{statement.PhysicalHouseNumber},{statement.PhysicalBuilding},{statement.PhysicalApartmentNumber}".Trim(',');
 
       return BLL.Common.Parsers.StringParserAdapter.RemoveCommas(address, removeMultipleCommas: true);
     }
