@@ -35,17 +35,17 @@ namespace IS.DaldeNia.BLL.EPGU
 
                     //Получение заявления
 					EPGUStatementView epguStatement = statementBLL.GetByPguId(pguId);
-                    string eSMEVRequestType = string.Empty;
+                    string objectType = string.Empty;
                     // The service code decides the stored object type name. It must match the
                     // prefix that CreateRequestInfoCarRegistration or CreateRequestInfoAttraction
                     // saved the file under.
                     if (epguStatement.ServiceCode == "CarRequestInfo")
                     {
-                        eSMEVRequestType = "EPGUCarRegistrationStatement";
+                        objectType = "EPGUCarRegistrationStatement";
                     }
                     else if (epguStatement.ServiceCode == "AttractionRequestInfo")
                     {
-                        eSMEVRequestType = "EPGUAttractionStatement";
+                        objectType = "EPGUAttractionStatement";
                     }
                     else
                     {
@@ -53,10 +53,10 @@ namespace IS.DaldeNia.BLL.EPGU
                         // null instead of an exception.
                         return null;
                     }
-                    eSMEVRequestType = eSMEVRequestType + EPGUPhotocopyTypeConsts.RequestInfo;
+                    objectType = objectType + EPGUPhotocopyTypeConsts.RequestInfo;
                     // Looks up the stored answer by the statement Id and the combined type name,
                     // such as "EPGUAttractionStatement" plus the RequestInfo suffix.
-                    return new EPGUPhotocopyBLL(currentUserRights, uow).GetFilesByObjectId(epguStatement.Id, eSMEVRequestType);
+                    return new EPGUPhotocopyBLL(currentUserRights, uow).GetFilesByObjectId(epguStatement.Id, objectType);
                 }
                 
             }
@@ -83,7 +83,7 @@ namespace IS.DaldeNia.BLL.EPGU
                         // The signed PDF is linked to the same object and object type as the
                         // source photocopy, and to that photocopy's Id. Object_Id must have a
                         // value, or .Value throws and the call ends in the wrapped error.
-                        Int64 SMEVFileId = EPGUPhotocopySaveFileBLL.SaveEPGUFile(PDFDocument, photocopy.Object_Id.Value, photocopy.ObjectType, photocopy.Id, pguId,null).Id;
+                        EPGUPhotocopySaveFileBLL.SaveEPGUFile(PDFDocument, photocopy.Object_Id.Value, photocopy.ObjectType, photocopy.Id, pguId,null);
                         // The changes are committed inside the using block, before the unit of
                         // work is disposed.
                         uow.SaveChangesWithoutCheck();

@@ -176,8 +176,7 @@ namespace IS.DaldeNia.BLL.EPGU
             {
                 // A new status type BLL is created on each call, sharing the current rights and
                 // unit of work.
-                var item = new EPGUStatementStatusTypeBLL(_userRights, uow).GetNameById(statusCode);
-                return item;
+                return new EPGUStatementStatusTypeBLL(_userRights, uow).GetNameById(statusCode);
             }
             catch (Exception e)
             {
@@ -237,7 +236,7 @@ namespace IS.DaldeNia.BLL.EPGU
             // Option 221 supplies the pattern used to extract identity; 643 is passed through
             // unchanged.
             string patternPersonIdentity = regionOptionDAO.Get(221L).ValueData;
-            return GISGMPHelper.GetEPGUStatementIdentity(GetByPguId(pguId), (IdentityDocumentType)null, 643, patternPersonIdentity);
+            return GISGMPHelper.GetEPGUStatementIdentity(GetByPguId(pguId), null, 643, patternPersonIdentity);
         }
     }
 }
