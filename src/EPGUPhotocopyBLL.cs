@@ -152,10 +152,10 @@ namespace IS.DaldeNia.BLL.EPGU
                 if (statement.ServiceGroup == 2)
                 {
                     result = new List<EPGUPhotocopy>();
-                    var carRegistrationStatement = new EPGUCarCheckupStatementDAO(uow).GetByPguId(pguId);
+                    var carCheckupStatement = new EPGUCarCheckupStatementDAO(uow).GetByPguId(pguId);
                     var type = "EPGUCarCheckupStatement" + EPGUPhotocopyTypeConsts.CheckupAct;
                     // Checkup acts are stored against each checkup car Id.
-                    foreach (var car in carRegistrationStatement.EPGUCheckupCar)
+                    foreach (var car in carCheckupStatement.EPGUCheckupCar)
                     {
                         var item = epguPhotocopyDAO.GetDecisionAboutSuspensionById(car.Id, type);
                         if (item != null)

@@ -185,20 +185,20 @@ namespace IS.DaldeNia.BLL.EPGU
                         case 1:
                             // The statement is changed through the unit of work and is saved
                             // together with the sent record by the caller.
-                            var statement = new EPGUCarRegistrationStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
-                            statement.CustomClaimNumber = sentStatement.LkIdentifier;
+                            var carRegistrationStatement = new EPGUCarRegistrationStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
+                            carRegistrationStatement.CustomClaimNumber = sentStatement.LkIdentifier;
                             break;
                         case 2:
-                            var statement1 = new EPGUCarCheckupStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
-                            statement1.CustomClaimNumber = sentStatement.LkIdentifier;
+                            var carCheckupStatement = new EPGUCarCheckupStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
+                            carCheckupStatement.CustomClaimNumber = sentStatement.LkIdentifier;
                             break;
                         case 4:
-                            var statement2 = new EPGUCertificateIssueStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
-                            statement2.CustomClaimNumber = sentStatement.LkIdentifier;
+                            var certificateIssueStatement = new EPGUCertificateIssueStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
+                            certificateIssueStatement.CustomClaimNumber = sentStatement.LkIdentifier;
                             break;
                         case 11:
-                            var statement3 = new EPGUAttractionStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
-                            statement3.CustomClaimNumber = sentStatement.LkIdentifier;
+                            var attractionStatement = new EPGUAttractionStatementDAO(uow).GetById((long)sentStatement.Statement_Id);
+                            attractionStatement.CustomClaimNumber = sentStatement.LkIdentifier;
                             break;
                         default:
                             throw new NotSupportedException($"Получен ответ об отправке по неизвестному типу заявления: {sentStatement.EPGUServiceGroup_Id}.");

@@ -175,9 +175,9 @@ namespace IS.DaldeNia.BLL.EPGU
         public Dictionary<EPGURegistrationCar, CarOperation> PreparePrintReestrDocumentCarRegistr(EPGUCarRegistrationStatement item, out long? personNumber)
         {
             var result = new Dictionary<EPGURegistrationCar, CarOperation>();
-            var carOperationBLL = GetDAOFactory().GetDAO<CarOperationDAO>();
-            var deregistrationCarOperationBLL = GetDAOFactory().GetDAO<CarDeregistrationOperationDAO>();
-            var carViewBll = GetDAOFactory().GetDAO<CarViewDAO>();
+            var carOperationDAO = GetDAOFactory().GetDAO<CarOperationDAO>();
+            var deregistrationCarOperationDAO = GetDAOFactory().GetDAO<CarDeregistrationOperationDAO>();
+            var carViewDAO = GetDAOFactory().GetDAO<CarViewDAO>();
             personNumber = null;
             // Iterates over a snapshot of the collection, so changes to it during the loop do not
             // break enumeration.
@@ -191,8 +191,8 @@ namespace IS.DaldeNia.BLL.EPGU
                     // here from the car view rather than loaded.
                     if (item.ServiceCode == "CarDeregistration")
                     {
-                        var deregistration = deregistrationCarOperationBLL.GetById(car.Operation_Id.Value);
-                        var carView = carViewBll.GetByCarId(deregistration.Car.Id);
+                        var deregistration = deregistrationCarOperationDAO.GetById(car.Operation_Id.Value);
+                        var carView = carViewDAO.GetByCarId(deregistration.Car.Id);
 
                         carOperation = new CarOperation();
                         carOperation.SvrSerie = carView.SvrSerie;
@@ -217,7 +217,7 @@ namespace IS.DaldeNia.BLL.EPGU
                     }
                     else
                     {
-                        carOperation = carOperationBLL.GetById(car.Operation_Id.Value);
+                        carOperation = carOperationDAO.GetById(car.Operation_Id.Value);
                     }
 
                     // Add throws on a duplicate key, so the same car object must not appear twice
