@@ -32,26 +32,26 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 {
                     // StatusCode.Value throws when the status has no code. This is wrapped by the
                     // catch below, like every other failure here.
-                    var sType = new EPGUStatementStatusTypeDAO(unitOfWork).GetById(status.StatusCode.Value);
+                    var statusType = new EPGUStatementStatusTypeDAO(unitOfWork).GetById(status.StatusCode.Value);
                     if (statementView.ServiceGroup == 1)
                     {
-                        EPGUCarRegistrationStatement enCarRegister = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
-                        PrintAnswerCar(enCarRegister, status, sType);
+                        EPGUCarRegistrationStatement carRegistrationStatement = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
+                        PrintAnswerCar(carRegistrationStatement, status, statusType);
                     }
                     else if (statementView.ServiceGroup == 4)
                     {
-                        EPGUCertificateIssueStatement enCertificateIssue = new EPGUCertificateIssueStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
-                        PrintAnswerCertificate(enCertificateIssue, status, sType);
+                        EPGUCertificateIssueStatement certificateIssueStatement = new EPGUCertificateIssueStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
+                        PrintAnswerCertificate(certificateIssueStatement, status, statusType);
                     }
                     else if (statementView.ServiceGroup == 2)
                     {
                         EPGUCarCheckupStatement epguCarCheckupStatement = new EPGUCarCheckupStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
-                        PrintAnswerCheckup(epguCarCheckupStatement, status, sType);
+                        PrintAnswerCheckup(epguCarCheckupStatement, status, statusType);
                     }
                     else if (statementView.ServiceGroup == 11)
                     {
                         EPGUAttractionStatement epguAttractionStatement = new EPGUAttractionStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
-                        PrintAnswerAttraction(epguAttractionStatement, status, sType);
+                        PrintAnswerAttraction(epguAttractionStatement, status, statusType);
                     }
                     // Saves the decision ids written onto the statement entity by the print
                     // helpers; if any print throws, this line is skipped and nothing is stored.
@@ -736,16 +736,16 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 // OGRN is a single space when none applies, so the template placeholder is still
                 // replaced. A legal entity uses its own OGRN, a sole trader ("IP") the physical
                 // OGRN.
-                var a = " ";
+                var ogrn = " ";
                 if (!statement.IsPhysical && !string.IsNullOrEmpty(statement.JuridicalOgrn))
                 {
-                    a = statement.JuridicalOgrn;
+                    ogrn = statement.JuridicalOgrn;
                 }
                 else if (statement.PhysicalPersonGroup == PhysicalPersonTypeConsts.IP && !string.IsNullOrEmpty(statement.PhysicalOgrn))
                 {
-                    a = statement.PhysicalOgrn;
+                    ogrn = statement.PhysicalOgrn;
                 }
-                PrintHtmlHelper.SetTemplate(doc, word, "OGRN", a);
+                PrintHtmlHelper.SetTemplate(doc, word, "OGRN", ogrn);
                 PrintHtmlHelper.SetTemplate(doc, word, "NAME", statement.AttractionMark);
                 PrintHtmlHelper.SetTemplate(doc, word, "WORKNUMBER", statement.WorkNumber);
                 PrintHtmlHelper.SetTemplate(doc, word, "TYPE", statement.AttractionMarkGroup);
@@ -816,16 +816,16 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
             try
             {
                 PrintHtmlHelper.SetTemplate(doc, word, "FULLNAME", GetFullName(statement));
-                var a = " ";
+                var ogrn = " ";
                 if (!statement.IsPhysical && !string.IsNullOrEmpty(statement.JuridicalOgrn))
                 {
-                    a = statement.JuridicalOgrn;
+                    ogrn = statement.JuridicalOgrn;
                 }
                 else if (statement.PhysicalPersonGroup == PhysicalPersonTypeConsts.IP && !string.IsNullOrEmpty(statement.PhysicalOgrn))
                 {
-                    a = statement.PhysicalOgrn;
+                    ogrn = statement.PhysicalOgrn;
                 }
-                PrintHtmlHelper.SetTemplate(doc, word, "OGRN", a);
+                PrintHtmlHelper.SetTemplate(doc, word, "OGRN", ogrn);
                 PrintHtmlHelper.SetTemplate(doc, word, "NAME", statement.AttractionMark);
                 PrintHtmlHelper.SetTemplate(doc, word, "WORKNUMBER", statement.WorkNumber);
                 PrintHtmlHelper.SetTemplate(doc, word, "TYPE", statement.AttractionMarkGroup);
@@ -890,16 +890,16 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
             try
             {
                 PrintHtmlHelper.SetTemplate(doc, word, "FULLNAME", GetFullName(statement));
-                var a = " ";
+                var ogrn = " ";
                 if (!statement.IsPhysical && !string.IsNullOrEmpty(statement.JuridicalOgrn))
                 {
-                    a = statement.JuridicalOgrn;
+                    ogrn = statement.JuridicalOgrn;
                 }
                 else if (statement.PhysicalPersonGroup == PhysicalPersonTypeConsts.IP && !string.IsNullOrEmpty(statement.PhysicalOgrn))
                 {
-                    a = statement.PhysicalOgrn;
+                    ogrn = statement.PhysicalOgrn;
                 }
-                PrintHtmlHelper.SetTemplate(doc, word, "OGRN", a);
+                PrintHtmlHelper.SetTemplate(doc, word, "OGRN", ogrn);
                 PrintHtmlHelper.SetTemplate(doc, word, "NAME", statement.AttractionMark);
                 PrintHtmlHelper.SetTemplate(doc, word, "WORKNUMBER", statement.WorkNumber);
                 PrintHtmlHelper.SetTemplate(doc, word, "TYPE", statement.AttractionMarkGroup);
@@ -1006,13 +1006,13 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 // The status type is loaded again here, so the positive template follows the
                 // status code alone, with no prefix check. Code 1086 chooses the partially
                 // positive template and adds the vehicle list.
-                EPGUStatementStatusType sType;
+                EPGUStatementStatusType statusType;
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    sType = new EPGUStatementStatusTypeDAO(unitOfWork).GetById(status.StatusCode.Value);
+                    statusType = new EPGUStatementStatusTypeDAO(unitOfWork).GetById(status.StatusCode.Value);
                 }
                 var isPartially = false;
-                switch (sType.Code)
+                switch (statusType.Code)
                 {
                     case 1086:
                         {
@@ -1064,23 +1064,22 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
             {
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    var myDAO = new EPGUStatementViewDAO(unitOfWork);
-                    var statementView = myDAO.GetByPguId(pguId);
+                    var statementView = new EPGUStatementViewDAO(unitOfWork).GetByPguId(pguId);
                     if (statementView.ServiceGroup == 1)
                     {
-                        var enCarRegister = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
-                        if (enCarRegister.EPGURegistrationCar != null)
+                        var carRegistrationStatement = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
+                        if (carRegistrationStatement.EPGURegistrationCar != null)
                         {
                             List<EPGURegistrationCar> lastEPGURegistrationCars;
                             if (isPositive)
                             {
-                                lastEPGURegistrationCars = enCarRegister.EPGURegistrationCar
+                                lastEPGURegistrationCars = carRegistrationStatement.EPGURegistrationCar
                                             .Where(x => x.Operation_Id.HasValue)
                                             .ToList();
                             }
                             else
                             {
-                                lastEPGURegistrationCars = enCarRegister.EPGURegistrationCar
+                                lastEPGURegistrationCars = carRegistrationStatement.EPGURegistrationCar
                                             .Where(x => !x.Operation_Id.HasValue)
                                             .ToList();
                             }
@@ -1099,8 +1098,8 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                         {
                             // The car ids are joined with commas, e.g. ids 5 and 9 become "5,9",
                             // and passed to the view query as one string.
-                            var txtDeleteIds = string.Join(",", epguCarCheckupStatement.EPGUCheckupCar.Select(x => x.Id));
-                            var checkupCars = new EPGUCheckupCarViewDAO(unitOfWork).GetCheckupCars(txtDeleteIds);
+                            var checkupCarIds = string.Join(",", epguCarCheckupStatement.EPGUCheckupCar.Select(x => x.Id));
+                            var checkupCars = new EPGUCheckupCarViewDAO(unitOfWork).GetCheckupCars(checkupCarIds);
                             if (isPositive)
                             {
                                 checkupCars = checkupCars.Where(x => x.CheckupResultConst != 0).ToList();
@@ -1110,10 +1109,10 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                                 checkupCars = checkupCars.Where(x => x.CheckupResultConst == 0).ToList();
                             }
 
-                            foreach (var lcar in checkupCars)
+                            foreach (var checkupCar in checkupCars)
                             {
-                                cars = cars + "- " + lcar.CarName + " " +
-                                       lcar.Mark + " " + lcar.Grz + " " + Environment.NewLine;
+                                cars = cars + "- " + checkupCar.CarName + " " +
+                                       checkupCar.Mark + " " + checkupCar.Grz + " " + Environment.NewLine;
                             }
                         }
                     }
@@ -1156,52 +1155,51 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 var result = new List<EPGUPhotocopy>();
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    var myDAO = new EPGUStatementViewDAO(unitOfWork);
-                    var sViewItem = myDAO.GetByPguId(status.Object_Id);
-                    var sType = new EPGUStatementStatusTypeDAO(unitOfWork).GetById(sViewItem.StatusCode.Value);
+                    var statementView = new EPGUStatementViewDAO(unitOfWork).GetByPguId(status.Object_Id);
+                    var statusType = new EPGUStatementStatusTypeDAO(unitOfWork).GetById(statementView.StatusCode.Value);
 
                     IEPGUStatementWithDecision statement = null;
                     string objectType = string.Empty;
                     long? negativeDecision = null;
                     long? positiveDecision = null;
-                    if (sViewItem.ServiceGroup == 1)
+                    if (statementView.ServiceGroup == 1)
                     {
-                        var enCarRegister = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(sViewItem.PguId);
-                        statement = enCarRegister;
+                        var carRegistrationStatement = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
+                        statement = carRegistrationStatement;
                         objectType = "EPGUCarRegistrationStatement";
-                        positiveDecision = enCarRegister.PositiveDecision_Id;
-                        negativeDecision = enCarRegister.NegativeDecision_Id;
+                        positiveDecision = carRegistrationStatement.PositiveDecision_Id;
+                        negativeDecision = carRegistrationStatement.NegativeDecision_Id;
                     }
-                    else if (sViewItem.ServiceGroup == 4)
+                    else if (statementView.ServiceGroup == 4)
                     {
-                        var enCertificateIssue = new EPGUCertificateIssueStatementDAO(unitOfWork).GetByPguId(sViewItem.PguId);
-                        statement = enCertificateIssue;
+                        var certificateIssueStatement = new EPGUCertificateIssueStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
+                        statement = certificateIssueStatement;
                         objectType = "EPGUCertificateIssueStatement";
-                        positiveDecision = enCertificateIssue.PositiveDecision_Id;
-                        negativeDecision = enCertificateIssue.NegativeDecision_Id;
+                        positiveDecision = certificateIssueStatement.PositiveDecision_Id;
+                        negativeDecision = certificateIssueStatement.NegativeDecision_Id;
                     }
-                    else if (sViewItem.ServiceGroup == 2)
+                    else if (statementView.ServiceGroup == 2)
                     {
-                        var epguCarCheckupStatement = new EPGUCarCheckupStatementDAO(unitOfWork).GetByPguId(sViewItem.PguId);
+                        var epguCarCheckupStatement = new EPGUCarCheckupStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
                         statement = epguCarCheckupStatement;
                         objectType = "EPGUCarCheckupStatement";
                         positiveDecision = epguCarCheckupStatement.PositiveDecision_Id;
                         negativeDecision = epguCarCheckupStatement.NegativeDecision_Id;
                     }
-                    else if (sViewItem.ServiceGroup == 11)
+                    else if (statementView.ServiceGroup == 11)
                     {
-                        var epguCarAttractionStatement = new EPGUAttractionStatementDAO(unitOfWork).GetByPguId(sViewItem.PguId);
-                        statement = epguCarAttractionStatement;
+                        var epguAttractionStatement = new EPGUAttractionStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
+                        statement = epguAttractionStatement;
                         objectType = "EPGUAttractionStatement";
-                        positiveDecision = epguCarAttractionStatement.PositiveDecision_Id;
-                        negativeDecision = epguCarAttractionStatement.NegativeDecision_Id;
+                        positiveDecision = epguAttractionStatement.PositiveDecision_Id;
+                        negativeDecision = epguAttractionStatement.NegativeDecision_Id;
                     }
                     else
                         throw new Exception("Неизвестный вид заявления!");
-                    var epguPhotocopy = new EPGUPhotocopyDAO(unitOfWork);
+                    var epguPhotocopyDAO = new EPGUPhotocopyDAO(unitOfWork);
                     if (positiveDecision.HasValue)
                     {
-                        var answerP = epguPhotocopy.GetById(positiveDecision.Value);
+                        var answerP = epguPhotocopyDAO.GetById(positiveDecision.Value);
                         // A record already of type "pdf" is returned as is, so calling this again
                         // neither re-signs nor re-saves; only a non-PDF decision is converted,
                         // signed and saved.
@@ -1218,7 +1216,7 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                     }
                     if (negativeDecision.HasValue)
                     {
-                        var answerN = epguPhotocopy.GetById(negativeDecision.Value);
+                        var answerN = epguPhotocopyDAO.GetById(negativeDecision.Value);
                         if (!answerN.Type.Equals("pdf"))
                         {
                             var newAnswerPDF = PrintPDF(GetBytesDocumentAnswer(negativeDecision.Value), signField, Current.Inspector);
@@ -1256,11 +1254,10 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 var result = new List<EPGUPhotocopy>();
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    var myDAO = new EPGUStatementViewDAO(unitOfWork);
-                    var sViewItem = myDAO.GetByPguId(status.Object_Id);
-                    if (sViewItem.ServiceGroup == 2)
+                    var statementView = new EPGUStatementViewDAO(unitOfWork).GetByPguId(status.Object_Id);
+                    if (statementView.ServiceGroup == 2)
                     {
-                        var epguCarCheckupStatement = new EPGUCarCheckupStatementDAO(unitOfWork).GetByPguId(sViewItem.PguId);
+                        var epguCarCheckupStatement = new EPGUCarCheckupStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
                         // The null-conditional count is false for a null list, so a statement
                         // without cars returns an empty result.
                         if (epguCarCheckupStatement.EPGUCheckupCar?.Count > 0)
@@ -1302,24 +1299,23 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 var result = new List<EPGUPhotocopy>();
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    var myDAO = new EPGUStatementViewDAO(unitOfWork);
-                    var statementView = myDAO.GetByPguId(status.Object_Id);
+                    var statementView = new EPGUStatementViewDAO(unitOfWork).GetByPguId(status.Object_Id);
                     // Electronic certificates are looked up only for these three registration
                     // service codes; every other statement returns an empty list.
                     if (statementView.ServiceCode == "CarRegistrationMain" || statementView.ServiceCode == "CarRegistrationMainWithInspection" || statementView.ServiceCode == "CarRegistrationEdit")
                     {
-                        var enCarRegister = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
-                        if (enCarRegister.EPGURegistrationCar?.Count > 0)
+                        var carRegistrationStatement = new EPGUCarRegistrationStatementDAO(unitOfWork).GetByPguId(statementView.PguId);
+                        if (carRegistrationStatement.EPGURegistrationCar?.Count > 0)
                         {
                             var objectType = "EPGUCarRegistrationStatement" + EPGUPhotocopyTypeConsts.SvrElectronic;
-                            foreach (var item in enCarRegister.EPGURegistrationCar)
+                            foreach (var item in carRegistrationStatement.EPGURegistrationCar)
                             {
                                 var svrElectronic = GetBytesDocumentFilesObject(item.Id, objectType);
                                 if (svrElectronic != null)
                                 {
                                     if (!svrElectronic.Type.Equals("pdf"))
                                     {
-                                        svrElectronic = EPGUPhotocopySaveFileBLL.SaveEPGUFile(PrintPDF(svrElectronic.Image, signField, Current.Inspector), item.Id, objectType, svrElectronic.Id, enCarRegister.PguId);
+                                        svrElectronic = EPGUPhotocopySaveFileBLL.SaveEPGUFile(PrintPDF(svrElectronic.Image, signField, Current.Inspector), item.Id, objectType, svrElectronic.Id, carRegistrationStatement.PguId);
                                     }
                                     if (svrElectronic.Image == null)
                                     {
@@ -1346,8 +1342,7 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
                 var result = new List<EPGUPhotocopy>();
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    var myDAO = new EPGUStatementViewDAO(unitOfWork);
-                    var statementView = myDAO.GetByPguId(status.Object_Id);
+                    var statementView = new EPGUStatementViewDAO(unitOfWork).GetByPguId(status.Object_Id);
                     // ServiceGroup.Value throws when the view has no group. The catch rewraps that
                     // error with the checkup-act message, as for every other failure here.
                     var serviceGroup = statementView.ServiceGroup.Value;
@@ -1382,8 +1377,7 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
             {
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    EPGUPhotocopyBLL bll = new EPGUPhotocopyBLL(Current.UserRights, unitOfWork);
-                    return bll.GetFilesByObjectId(carId, objectType);
+                    return new EPGUPhotocopyBLL(Current.UserRights, unitOfWork).GetFilesByObjectId(carId, objectType);
                 }
             }
             catch (Exception ex)
@@ -1400,9 +1394,7 @@ namespace DaldeNiaAngularJS.BusinessLayer.EPGU.StatementStatus.Print
             {
                 using (UnitOfWork unitOfWork = new UnitOfWork(false))
                 {
-                    var epguPhotocopy = new EPGUPhotocopyDAO(unitOfWork);
-                    var answer = epguPhotocopy.GetAnswerById(photocopyId);
-                    return answer?.Image;
+                    return new EPGUPhotocopyDAO(unitOfWork).GetAnswerById(photocopyId)?.Image;
                 }
             }
             catch (Exception ex)
