@@ -42,7 +42,7 @@ namespace IS.DaldeNia.DAL.EPGU
                             Statement_Id = v.Id,
                             EPGUServiceGroup_Id = v.ServiceGroup,
                             ServiceCode = v.ServiceCode,
-                            EPGUSentStatement_Id = ss == null ? null : (long?)ss.Id,
+                            EPGUSentStatement_Id = ss == null ? null : ss.Id,
                             SendStatus = ss == null ? null : ss.SendStatus,
                             EPGUStatementStatus_Id = s.Id,
                             StatusCode = s.StatusCode,
