@@ -215,14 +215,14 @@ namespace IS.DaldeNia.BLL.Tests
             var status = Status(1030, "X", true);
             var print = new EPGUPrintStatementStatusRegion77();
             print.PrintAnswer(View(), status);
-            var html = Reload(s).NegativeDecision_Id.Value;
+            var htmlId = Reload(s).NegativeDecision_Id.Value;
 
             var pdf = print.PrintAnswerInPDF(status, sign).Single();
             Assert.Equal("pdf", pdf.Type);
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf.Image, 0, 4));
-            Assert.NotEqual(html, pdf.Id);
+            Assert.NotEqual(htmlId, pdf.Id);
             Assert.Equal(pdf.Id, Reload(s).NegativeDecision_Id);
-            Assert.Equal(html, Photocopies().Single(x => x.Id == pdf.Id).ReplacedPhotocopy_Id);
+            Assert.Equal(htmlId, Photocopies().Single(x => x.Id == pdf.Id).ReplacedPhotocopy_Id);
 
             // Already a PDF: returned as it is.
             var again = print.PrintAnswerInPDF(status, sign).Single();

@@ -69,7 +69,7 @@ namespace IS.DaldeNia.BLL.Tests
             Store(person, new PersonView
             {
                 Number = number, Surname = surname, Firstname = "Петр", BirthDate = new DateTime(1980, 2, 1),
-                IdentityDocumentType = document == null ? (int?)null : 21, IdentityDocumentNumber = document, Inn = inn, Inspectorate_Id = inspectorateId
+                IdentityDocumentType = document == null ? null : 21, IdentityDocumentNumber = document, Inn = inn, Inspectorate_Id = inspectorateId
             });
             return person.Id;
         }
@@ -157,7 +157,7 @@ namespace IS.DaldeNia.BLL.Tests
         public void DecisionAboutSuspensionIsFoundByTheServiceGroupOfTheStatement(long serviceGroup, string objectName)
         {
             Store(new EPGUServiceType { ServiceCode = "Code" + serviceGroup, ServiceGroup = serviceGroup, RegionCode = 77 });
-            object statement = serviceGroup switch
+            Platform.Core.Data.DomainObject statement = serviceGroup switch
             {
                 11L => new EPGUAttractionStatement { PguId = "S-1", ServiceCode = "Code11" },
                 4L => new EPGUCertificateIssueStatement { PguId = "S-1", ServiceCode = "Code4" },
@@ -166,7 +166,7 @@ namespace IS.DaldeNia.BLL.Tests
                 _ => new EPGUEducationLicenseStatement { PguId = "S-1", ServiceCode = "Code5" }
             };
             Store(statement);
-            var id = ((Platform.Core.Data.DomainObject)statement).Id;
+            var id = statement.Id;
             EPGUPhotocopySaveFileBLL.SaveEPGUFile(Encoding.UTF8.GetBytes("старое"), id, (objectName ?? "EPGUEducationLicenseStatement") + EPGUPhotocopyTypeConsts.DecisionAboutSuspension);
             var newest = EPGUPhotocopySaveFileBLL.SaveEPGUFile(Encoding.UTF8.GetBytes("новое"), id, (objectName ?? "EPGUEducationLicenseStatement") + EPGUPhotocopyTypeConsts.DecisionAboutSuspension);
 
@@ -237,10 +237,10 @@ namespace IS.DaldeNia.BLL.Tests
         [Fact]
         public void AttractionAnswerListsTheDebtorsAttractionsRegisteredBeforeToday()
         {
-            var person = Owner(10, Current.Inspectorate_Id);
-            Store(new AttractionView { Person_Id = person, IssuedGRZ = "АТ 0001", IssueYear = 2015, AttractionMark = "Колесо", RegistrationDate = new DateTime(2020, 5, 4), DeregistrationDate = new DateTime(2023, 1, 2) },
-                new AttractionView { Person_Id = person, IssuedGRZ = "АТ 0002", AttractionMark = "Карусель", RegistrationDate = Yesterday },
-                new AttractionView { Person_Id = person, IssuedGRZ = "АТ 0003", AttractionMark = "Горка", RegistrationDate = DateTime.Today });
+            var personId = Owner(10, Current.Inspectorate_Id);
+            Store(new AttractionView { Person_Id = personId, IssuedGRZ = "АТ 0001", IssueYear = 2015, AttractionMark = "Колесо", RegistrationDate = new DateTime(2020, 5, 4), DeregistrationDate = new DateTime(2023, 1, 2) },
+                new AttractionView { Person_Id = personId, IssuedGRZ = "АТ 0002", AttractionMark = "Карусель", RegistrationDate = Yesterday },
+                new AttractionView { Person_Id = personId, IssuedGRZ = "АТ 0003", AttractionMark = "Горка", RegistrationDate = DateTime.Today });
             var statement = AttractionStatement((int)ArbitrationTypes.Debtor);
 
             var id = new EPGURequestInfoBLL().CreateRequestInfoAttraction(statement.Id, "A-1", Current.Inspectorate_Id.Value, Current.Inspector);
@@ -263,8 +263,8 @@ namespace IS.DaldeNia.BLL.Tests
         public void AttractionAnswerOfAnArbitrationManagerShowsTheManager(int arbitration, string title)
         {
             // The debtor (by name) holds an attraction; the manager (by INN) holds none.
-            var person = Owner(10, Current.Inspectorate_Id);
-            Store(new AttractionView { Person_Id = person, IssuedGRZ = "АТ 0001", RegistrationDate = new DateTime(2020, 5, 4) });
+            var personId = Owner(10, Current.Inspectorate_Id);
+            Store(new AttractionView { Person_Id = personId, IssuedGRZ = "АТ 0001", RegistrationDate = new DateTime(2020, 5, 4) });
             Owner(11, Current.Inspectorate_Id, "ООО", inn: "7700000001");
             var statement = AttractionStatement(arbitration);
 
@@ -280,9 +280,9 @@ namespace IS.DaldeNia.BLL.Tests
         [Fact]
         public void CarAnswerIsStoredFoundAgainAndSignedAsPdf()
         {
-            var person = Owner(20, Current.Inspectorate_Id, "ООО", inn: "7700000002");
-            Store(new CarView { Person_Id = person, IssuedGrz = "77 ТТ 1234", Mark = "МТЗ", CarName = "Трактор", WorkNumber = "W-1", IssueYear = 2010, PersonName = "ООО Поле", RegistrationDate = new DateTime(2019, 3, 2) },
-                new CarView { Person_Id = person, IssuedGrz = "77 ТТ 5678", RegistrationDate = DateTime.Today });
+            var personId = Owner(20, Current.Inspectorate_Id, "ООО", inn: "7700000002");
+            Store(new CarView { Person_Id = personId, IssuedGrz = "77 ТТ 1234", Mark = "МТЗ", CarName = "Трактор", WorkNumber = "W-1", IssueYear = 2010, PersonName = "ООО Поле", RegistrationDate = new DateTime(2019, 3, 2) },
+                new CarView { Person_Id = personId, IssuedGrz = "77 ТТ 5678", RegistrationDate = DateTime.Today });
             var withCars = new EPGUCarRegistrationStatement { PguId = "C-1", ServiceCode = "CarRequestInfo", IsPhysical = false, JuridicalName = "ООО Поле", JuridicalInn = "7700000002", JuridicalAddressString = "Клин" };
             var withoutCars = new EPGUCarRegistrationStatement
             {

@@ -38,19 +38,19 @@ namespace IS.DaldeNia.BLL.Tests
 
         private List<EPGUStatementStatus> Generate(string method, DateTime? created, DateTime? specialDate)
         {
-            long? inspector = Current.Inspector.Id;
+            long? inspectorId = Current.Inspector.Id;
             switch (method)
             {
-                case "Attraction": return generator.GenerateFirstStatusesAfterCreateStatementAttraction(created, PguId, Code, specialDate, Region, inspector);
-                case "CarCheckup": return generator.GenerateFirstStatusesAfterCreateStatementCarCheckup(created, PguId, Code, specialDate, Region, inspector);
-                case "CarRegistration": return generator.GenerateFirstStatusesAfterCreateStatementCarRegistration(created, PguId, Code, specialDate, Region, inspector);
-                case "CertificateIssue": return generator.GenerateFirstStatusesAfterCreateStatementCertificateIssue(created, PguId, Code, specialDate, Region, inspector);
-                case "EducationLicense": return generator.GenerateFirstStatusesAfterCreateStatementEducationLicense(created, PguId, Code, specialDate, Region, inspector);
-                case "IssueBlankToManufacturer": return generator.GenerateFirstStatusesAfterCreateStatementIssueBlankToManufacturer(created, PguId, Code, specialDate, Region, inspector);
-                case "PretentionComission": return generator.GenerateFirstStatusesAfterCreateStatementPretentionComission(created, PguId, Code, specialDate, Region, inspector);
-                case "TechnicalEstimation": return generator.GenerateFirstStatusesAfterCreateStatementTechnicalEstimation(created, PguId, Code, specialDate, Region, inspector);
-                case "TempCertificateIssue": return generator.GenerateFirstStatusesAfterCreateStatementTempCertificateIssue(created, PguId, Code, specialDate, Region, inspector);
-                default: return generator.GenerateFirstStatusesAfterCreateStatement(created, PguId, Code, specialDate, Region, inspector);
+                case "Attraction": return generator.GenerateFirstStatusesAfterCreateStatementAttraction(created, PguId, Code, specialDate, Region, inspectorId);
+                case "CarCheckup": return generator.GenerateFirstStatusesAfterCreateStatementCarCheckup(created, PguId, Code, specialDate, Region, inspectorId);
+                case "CarRegistration": return generator.GenerateFirstStatusesAfterCreateStatementCarRegistration(created, PguId, Code, specialDate, Region, inspectorId);
+                case "CertificateIssue": return generator.GenerateFirstStatusesAfterCreateStatementCertificateIssue(created, PguId, Code, specialDate, Region, inspectorId);
+                case "EducationLicense": return generator.GenerateFirstStatusesAfterCreateStatementEducationLicense(created, PguId, Code, specialDate, Region, inspectorId);
+                case "IssueBlankToManufacturer": return generator.GenerateFirstStatusesAfterCreateStatementIssueBlankToManufacturer(created, PguId, Code, specialDate, Region, inspectorId);
+                case "PretentionComission": return generator.GenerateFirstStatusesAfterCreateStatementPretentionComission(created, PguId, Code, specialDate, Region, inspectorId);
+                case "TechnicalEstimation": return generator.GenerateFirstStatusesAfterCreateStatementTechnicalEstimation(created, PguId, Code, specialDate, Region, inspectorId);
+                case "TempCertificateIssue": return generator.GenerateFirstStatusesAfterCreateStatementTempCertificateIssue(created, PguId, Code, specialDate, Region, inspectorId);
+                default: return generator.GenerateFirstStatusesAfterCreateStatement(created, PguId, Code, specialDate, Region, inspectorId);
             }
         }
 
@@ -118,7 +118,7 @@ namespace IS.DaldeNia.BLL.Tests
         [Fact]
         public void WithoutSpecialDateTheSecondStatusTakesItsShareOfTheFirstTwoSteps()
         {
-            var ids = Seed(1, Chain);
+            Seed(1, Chain);
             var created = DateTime.Now.AddSeconds(-3600);
 
             var statuses = generator.GenerateFirstStatusesAfterCreateStatementCarRegistration(created, PguId, Code, null, Region, null);

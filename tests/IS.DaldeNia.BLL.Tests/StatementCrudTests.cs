@@ -123,7 +123,7 @@ namespace IS.DaldeNia.BLL.Tests
         {
             var group = new EPGUServiceGroup { Name = "Регистрация" };
             Store(group);
-            Store(new[] { 3, 1, 2 }.Select(d => (object)new EPGUSentStatement
+            Store(new[] { 3, 1, 2 }.Select(d => new EPGUSentStatement
             {
                 PguId = "P" + d, CreateDate = new DateTime(2024, 1, d), Inspectorate_Id = Current.Inspectorate.Id, EPGUServiceGroup_Id = group.Id
             }).ToArray());
