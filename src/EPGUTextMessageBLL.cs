@@ -77,9 +77,9 @@ namespace IS.DaldeNia.BLL.EPGU
 
         public void SetReadStatusMessage(List<long> messageList)
         {
-            foreach (var oneMessage in messageList)
+            foreach (var messageId in messageList)
             {
-				var message = GetById(oneMessage);
+				var message = GetById(messageId);
 				// Only incoming unread messages are marked; outgoing ones and already read ones
 				// are left as they are, so repeated ids do no harm.
 				if (!message.IsOutMessage && message.IsRead != true)
